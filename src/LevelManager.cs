@@ -106,7 +106,7 @@ public class LevelManager : MonoBehaviour
 		if (state == GameState.End)
 		{
 			gameOverPopup.SetActive(true);
-			pauseTime = Time.timeSinceLevelLoad;
+			pauseTime -= Time.timeSinceLevelLoad;
 			GameObject.FindGameObjectWithTag("timetext").GetComponent<Text>().text = timeCounter.text;
 			EnemyManager manager = GameObject.FindGameObjectWithTag(EnemyManager.enemyManagerTag).GetComponent<EnemyManager>();
 			GameObject.FindGameObjectWithTag("killtext").GetComponent<Text>().text = "+" + manager.GetDeath().ToString();
@@ -117,7 +117,7 @@ public class LevelManager : MonoBehaviour
 			int addC = (int)(manager.GetScore() - addedCurrency);
 			addGoldText.text = "+" + addC;
 			UpdateCurrency(addC);
-			addedCurrency = addC;
+			addedCurrency += addC;
 		   UpdateBestScore((int)Mathf.FloorToInt(score));
 			gameOverPopup.transform.Find("Text Score Amount").GetComponent<Text>().text = Mathf.FloorToInt(score).ToString();
         
@@ -140,6 +140,7 @@ public class LevelManager : MonoBehaviour
         else if (state == GameState.Start)
         {
             gameOverPopup.SetActive(false);
+            pauseTime += Time.timeSinceLevelLoad;
         }
 	}
 
@@ -202,7 +203,7 @@ public class LevelManager : MonoBehaviour
 
 	void manageGameTimer()
 	{
-		timeDelta = startTime - Time.timeSinceLevelLoad - pauseTime;
+		timeDelta = startTime - Time.timeSinceLevelLoad + pauseTime;
 		seconds = Mathf.CeilToInt(startTime - timeDelta) % 60;
 		minutes = Mathf.CeilToInt(startTime - timeDelta) / 60;
 		timeCounter.text = string.Format("{0:00}:{1:00}", minutes, seconds);

@@ -9,7 +9,6 @@ public class MissileControl : MonoBehaviour
 	
 	void Start()
 	{
-        explosionFx.transform.Rotate(45, 0, 0); 
 		smartMissile = GetComponent<SmartMissile2D> ();
 		enemyManager = GameObject.FindGameObjectWithTag (EnemyManager.enemyManagerTag).GetComponent<EnemyManager> ();
 		enemyManager.OnTargetChange += UpdateMissileTarget;
@@ -31,7 +30,7 @@ public class MissileControl : MonoBehaviour
 		}
 
 
-		Instantiate (explosionFx, gameObject.transform.position, explosionFx.transform.rotation);
+		Instantiate (explosionFx, gameObject.transform.position, explosionFx.transform.rotation).transform.Rotate(45, 0, 0);
 		Destroy (gameObject);
 	}
 

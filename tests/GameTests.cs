@@ -61,6 +61,7 @@ public class GameTests
 		}
 		Assert.Equal("90 2 1 0 7", $"{GameObject.Find("Player").GetComponent<CharacterControl>().health} {level.missionCollisionScore.text} {level.killScore.text} {Run(0, "Enemy").Length} {Run(0, "Explosion").Length}");
 		Assert.Equal(missiles.Length - 6, Run(0, "Missile").Length);
+		Assert.Equal(6, Run(0, "Explosion").Count(e => e.transform.rotation.eulerAngles.x == 45f));
 		GameObject.FindGameObjectWithTag(EnemyManager.enemyManagerTag).GetComponent<EnemyManager>().SetTarget(level.gameObject);
 		Assert.All(Run(0, "Missile"), m => Assert.Null(m.GetComponent<SmartMissile2D>().TargetTag));
 	}
@@ -91,12 +92,14 @@ public class GameTests
 	{
 		LevelManager level = StartGame(0, 0, false);
 		GameObject.Find("Player").GetComponent<CharacterControl>().Damage(100f);
+		Run(2, "");
 		level.Resume();
 		string time = level.timeCounter.text;
-		Run(1, "");
+		Run(1.5, "");
 		GameObject.Find("Player").GetComponent<CharacterControl>().Damage(10f);
 		Assert.False(level.gameOverPopup.activeSelf);
 		Assert.NotEqual(time, level.timeCounter.text);
+		Assert.Equal("00:02", level.timeCounter.text);
 	}
 
 	[Fact]
