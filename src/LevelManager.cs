@@ -114,11 +114,11 @@ public class LevelManager : MonoBehaviour
 			float score = 0f;
 			score += minutes * 60f + seconds;
 			score += manager.GetScore();
-			int addC = (int)(manager.GetScore() - addedCurrency);
+			int addC = manager.GetScore() - addedCurrency;
 			addGoldText.text = "+" + addC;
 			UpdateCurrency(addC);
 			addedCurrency += addC;
-		   UpdateBestScore((int)Mathf.FloorToInt(score));
+		   UpdateBestScore(Mathf.FloorToInt(score));
 			gameOverPopup.transform.Find("Text Score Amount").GetComponent<Text>().text = Mathf.FloorToInt(score).ToString();
         
             if (!hasRated && Mathf.FloorToInt(score) > ratingScoreThreshold)
