@@ -56,12 +56,12 @@ public class WeaponsManager : MonoBehaviour
                 int.TryParse(splitedPrefabRange[0], out minId);
                 int.TryParse(splitedPrefabRange[1], out maxId);
                 string atkId = Random.Range(minId, maxId).ToString();
-                GameObject atkObj1 = ResourceManager.Load(atkConf.prefabPath + atkId) as GameObject;
-                EnemyControl control = atkObj1.GetComponent<EnemyControl>();
+                GameObject atkObj = ResourceManager.Load(atkConf.prefabPath + atkId) as GameObject;
+                EnemyControl control = atkObj.GetComponent<EnemyControl>();
                 control.SetExplotionFx(Resources.Load(atkConf.explosionFxPath) as GameObject);
                 control.SetDamage(atkConf.damage);
-                scoreMap[atkObj1.name] = atkConf.score;
-                specialPrefabs.Add(atkObj1);
+                scoreMap[atkObj.name] = atkConf.score;
+                specialPrefabs.Add(atkObj);
             }
         }
 
