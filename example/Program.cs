@@ -1,4 +1,4 @@
-// The start, doing Unity's part: it builds the scene and its prefabs in code, plays collisions and runs the engine loop.
+// Plays the game in place of Unity: it builds the scene and its prefabs in code, plays collisions and runs the engine loop.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
